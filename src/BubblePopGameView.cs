@@ -114,9 +114,13 @@ public partial class BubblePopGameView : BubblePopGameViewViewBase
 		}
     }
     
+    /// <summary>
+    /// Shares the last score and the top score through the device's share sheet.
+    /// </summary>
     public override void SocialPostExecuted()
     {
         base.SocialPostExecuted();
+		NativeShare.Share("I scored " + BubblePopGame.Score + " in Bubble Pop! My top score is " + BubblePopGame.TopScore + ".");
     }
     
     /// <summary>
@@ -281,8 +285,8 @@ public partial class BubblePopGameView : BubblePopGameViewViewBase
 		GameOverSocial.gameObject.SetActive(false);
 		bubbleEffect.GetComponent<Renderer>().material.mainTexture = BubbleEffect1;
 		
-		// No pop sound is played before the Retry effect, unlike the other steps.
 		yield return new WaitForSeconds(0.05f);
+		this.BubbleGameSounds.PopBubbleSound();
 
 		bubbleEffect = CFX_SpawnSystem.GetNextObject(BubblePopEffect);
 		bubbleEffect.transform.position = GameOverRetry.position;
@@ -532,15 +536,14 @@ public partial class BubblePopGameView : BubblePopGameViewViewBase
 	
 	/// <summary>
 	/// Seconds are shown as hh:mm:ss. For example, 3725.4 s becomes 01:02:05, with the fraction
-	/// dropped. TimeSpan.Hours holds only the hours within a day, so whole days do not appear. For
-	/// example, 90000 s shows 01:00:00.
+	/// dropped. The hours count whole days too, so 90000 s shows 25:00:00.
 	/// </summary>
 	public override void TopTimeChanged(float value)
 	{
 		base.TopTimeChanged(value);
 		t = TimeSpan.FromSeconds(value);
 		 // D2 pads to at least two digits but does not cut longer values.
-		 time = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds); 
+		 time = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)t.TotalHours, t.Minutes, t.Seconds); 
 		topTimeGameOverText.text = time.ToString();
 		topTimeStatsText.text = time.ToString();
 	}

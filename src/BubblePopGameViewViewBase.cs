@@ -1,6 +1,5 @@
 using Invert.UFrame.MVVM;
 using UFrame.BubblePop;
-using UFrame.BubblePop.Assets.Hypercasual_Game_2_Bubble_Pop.Scripts.UI;
 using UnityEngine;
 
 /// <summary>
