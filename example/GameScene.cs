@@ -183,7 +183,7 @@ public class GameScene : HostScene
 	/// <summary>The pop effects showing a text.</summary>
 	public static IEnumerable<Text> Pops
 	{
-		get { return UnityEngine.Object.FindObjectsOfType<ComboTextEffect>().Select(e => e.gameObject.GetComponentInChildren<Text>()).Where(t => t.enabled); }
+		get { return UnityEngine.Object.FindObjectsOfType<ComboTextEffect>().Select(e => e.gameObject.GetComponentInChildren<Text>()).Where(t => t.enabled && t.fontSize > 0); }
 	}
 
 	public override string Screen()
