@@ -2,7 +2,6 @@
 // text and sound, written from what the game's scripts call. Nothing is drawn or heard: the host
 // prints what they hold. Not Unity's code.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
