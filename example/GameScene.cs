@@ -104,7 +104,7 @@ public class GameScene : HostScene
 		view.ScoreColor3 = view.EffectScoreColor3 = new Color(0.1f, 0.1f, 0.8f);
 
 		var menu = view._MenuDisplay = Make("Menu", game.transform).transform;
-		view.MenuTitle = Element("MenuTitle", menu, 0, 2.5f, "Bubble Pop");
+		view.MenuTitle = Element("MenuTitle", menu, 0, 2.5f, "Pop the bubbles");
 		view.MenuButton1 = Element("MenuButton1", menu, 0, 0.5f, "Play");
 		view.MenuButton2 = Element("MenuButton2", menu, 0, -1, "Settings");
 		view.MenuButton3 = Element("MenuButton3", menu, 0, -2.5f, "Stats");

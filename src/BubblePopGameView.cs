@@ -114,13 +114,10 @@ public partial class BubblePopGameView : BubblePopGameViewViewBase
 		}
     }
     
-    /// <summary>
-    /// Shares the last score and the top score through the device's share sheet.
-    /// </summary>
     public override void SocialPostExecuted()
     {
         base.SocialPostExecuted();
-		NativeShare.Share("I scored " + BubblePopGame.Score + " in Bubble Pop! My top score is " + BubblePopGame.TopScore + ".");
+		NativeShare.Share("I scored " + BubblePopGame.Score + " popping bubbles! My top score is " + BubblePopGame.TopScore + ".");
     }
     
     /// <summary>
