@@ -18,21 +18,21 @@ public class GameScene : HostScene
 
 	public BubblePopGameViewModel Game { get { return View.BubblePopGame; } }
 
-	private Dictionary<string, Action> ButtonCommands
-	{
-		get
-		{
-			return new Dictionary<string, Action>
-			{
-				{ "play", Buttons.ExecutePlayGame }, { "pause", Buttons.ExecutePauseGame },
-				{ "continue", Buttons.ExecuteContinueGame }, { "gameover", Buttons.ExecuteGameOver },
-				{ "settings", Buttons.ExecuteSettings }, { "stats", Buttons.ExecuteStats }, { "menu", Buttons.ExecuteMainMenu },
-				{ "sound", Buttons.ExecuteSoundSwitch }, { "share", Buttons.ExecuteSocialPost }, { "popsound", Buttons.ExecutePopSound },
-			};
-		}
-	}
+	private Dictionary<string, Action> buttonCommands;
 
-	public override string Help { get { return string.Join(", ", ButtonCommands.Keys) + ", " + Commands; } }
+	public override string Help { get { return string.Join(", ", buttonCommands.Keys) + ", " + Commands; } }
+
+	/// <summary>The buttons' commands, each run through GoogleAdsOBRAZO as the scene's buttons do.</summary>
+	private void WireButtons()
+	{
+		buttonCommands = new Dictionary<string, Action>
+		{
+			{ "play", Buttons.ExecutePlayGame }, { "pause", Buttons.ExecutePauseGame },
+			{ "continue", Buttons.ExecuteContinueGame }, { "gameover", Buttons.ExecuteGameOver },
+			{ "settings", Buttons.ExecuteSettings }, { "stats", Buttons.ExecuteStats }, { "menu", Buttons.ExecuteMainMenu },
+			{ "sound", Buttons.ExecuteSoundSwitch }, { "share", Buttons.ExecuteSocialPost }, { "popsound", Buttons.ExecutePopSound },
+		};
+	}
 
 	public static GameScene Load()
 	{
@@ -80,6 +80,7 @@ public class GameScene : HostScene
 		var game = Make("BubblePopGame");
 		var view = scene.View = game.AddComponent<BubblePopGameView>();
 		scene.Buttons = game.AddComponent<GoogleAdsOBRAZO>();
+		scene.WireButtons();
 		scene.Share = game.AddComponent<NativeShare>();
 		game.AddComponent<BubbleGameSounds>().PopClip = new AudioClip { name = "Pop" };
 		scene.Audio = game.AddComponent<AudioSource>();
@@ -153,7 +154,7 @@ public class GameScene : HostScene
 
 	public override bool Run(string line)
 	{
-		if (!ButtonCommands.TryGetValue(line, out var button)) return base.Run(line);
+		if (!buttonCommands.TryGetValue(line, out var button)) return base.Run(line);
 		button();
 		return true;
 	}

@@ -15,12 +15,7 @@ namespace Invert.MVVM
 
 		public P(ViewModel owner, string propertyName)
 		{
-			Owner = owner;
-			PropertyName = propertyName;
 		}
-
-		public ViewModel Owner { get; }
-		public string PropertyName { get; }
 
 		public event Action<T> ValueChanged;
 
@@ -110,17 +105,17 @@ namespace Invert.MVVM
 	{
 		private readonly Action<TSender> handler;
 
+		private readonly TSender sender;
+
 		public CommandWithSender(TSender sender, Action<TSender> handler)
 		{
-			Sender = sender;
+			this.sender = sender;
 			this.handler = handler;
 		}
 
-		public TSender Sender { get; }
-
 		public override void Execute(object argument)
 		{
-			handler(Sender);
+			handler(sender);
 			OnExecuted();
 		}
 	}
@@ -129,17 +124,17 @@ namespace Invert.MVVM
 	{
 		private readonly Action<TSender, TArgument> handler;
 
+		private readonly TSender sender;
+
 		public CommandWithSenderAndArgument(TSender sender, Action<TSender, TArgument> handler)
 		{
-			Sender = sender;
+			this.sender = sender;
 			this.handler = handler;
 		}
 
-		public TSender Sender { get; }
-
 		public override void Execute(object argument)
 		{
-			handler(Sender, (TArgument)argument);
+			handler(sender, (TArgument)argument);
 			OnExecuted();
 		}
 	}
@@ -148,22 +143,15 @@ namespace Invert.MVVM
 	{
 		public ViewModelPropertyInfo(object property, bool isCollection, bool isViewModel, bool isEnum, bool isComputed)
 		{
-			Property = property;
 		}
-
-		public object Property { get; }
 	}
 
 	public class ViewModelCommandInfo
 	{
 		public ViewModelCommandInfo(string name, Command command)
 		{
-			Name = name;
-			Command = command;
 		}
 
-		public string Name { get; }
-		public Command Command { get; }
 		public Type ParameterType { get; set; }
 	}
 }
