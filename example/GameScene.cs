@@ -1,6 +1,7 @@
 // The bubble game's scene, built as its scene file would hold it: the camera, the scene manager,
 // the game view with its six displays, the bubble and pop effect prefabs, the top wall, the
-// Ceiling under it and the DeathBubbleKiller above it. The art is blank placeholders.
+// Ceiling under it, the DeathBubbleKiller above it and a wall along each side. The art is blank
+// placeholders.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,19 +19,22 @@ public class GameScene : HostScene
 
 	public BubblePopGameViewModel Game { get { return View.BubblePopGame; } }
 
-	private Dictionary<string, Action> buttonCommands;
+	private Dictionary<string, (Action click, Transform[] buttons)> buttonCommands;
 
 	public override string Help { get { return string.Join(", ", buttonCommands.Keys) + ", " + Commands; } }
 
-	/// <summary>The buttons' commands, each run through GoogleAdsOBRAZO as the scene's buttons do.</summary>
+	/// <summary>The buttons' commands, each run through GoogleAdsOBRAZO as the scene's buttons do, and the buttons that show it.</summary>
 	private void WireButtons()
 	{
-		buttonCommands = new Dictionary<string, Action>
+		var v = View;
+		buttonCommands = new Dictionary<string, (Action, Transform[])>
 		{
-			{ "play", Buttons.ExecutePlayGame }, { "pause", Buttons.ExecutePauseGame },
-			{ "continue", Buttons.ExecuteContinueGame }, { "gameover", Buttons.ExecuteGameOver },
-			{ "settings", Buttons.ExecuteSettings }, { "stats", Buttons.ExecuteStats }, { "menu", Buttons.ExecuteMainMenu },
-			{ "sound", Buttons.ExecuteSoundSwitch }, { "share", Buttons.ExecuteSocialPost }, { "popsound", Buttons.ExecutePopSound },
+			{ "play", (Buttons.ExecutePlayGame, new[] { v.MenuButton1, v.GameOverRetry }) }, { "pause", (Buttons.ExecutePauseGame, new[] { v.PlayingPause }) },
+			{ "continue", (Buttons.ExecuteContinueGame, new[] { v.PausedResume }) }, { "gameover", (Buttons.ExecuteGameOver, new[] { v.PausedQuit }) },
+			{ "settings", (Buttons.ExecuteSettings, new[] { v.MenuButton2 }) }, { "stats", (Buttons.ExecuteStats, new[] { v.MenuButton3 }) },
+			{ "menu", (Buttons.ExecuteMainMenu, new[] { v.GameOverMainMenu, v.SettingsMenu, v.StatsMainMenu }) },
+			{ "sound", (Buttons.ExecuteSoundSwitch, new[] { v.SettingsSound }) }, { "share", (Buttons.ExecuteSocialPost, new[] { v.GameOverSocial, v.StatsSocial }) },
+			{ "popsound", (Buttons.ExecutePopSound, new Transform[0]) },
 		};
 	}
 
@@ -76,11 +80,14 @@ public class GameScene : HostScene
 		killZone.size = new Vector2(20, 1);
 		killZone.isTrigger = true;
 		killer.AddComponent<DeathBubbleKiller>();
+		var left = Make("Left Wall", null, -3.25f, 0);
+		left.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 20);
+		var right = Make("Right Wall", null, 3.25f, 0);
+		right.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 20);
 
 		var game = Make("BubblePopGame");
 		var view = scene.View = game.AddComponent<BubblePopGameView>();
 		scene.Buttons = game.AddComponent<GoogleAdsOBRAZO>();
-		scene.WireButtons();
 		scene.Share = game.AddComponent<NativeShare>();
 		game.AddComponent<BubbleGameSounds>().PopClip = new AudioClip { name = "Pop" };
 		scene.Audio = game.AddComponent<AudioSource>();
@@ -137,8 +144,9 @@ public class GameScene : HostScene
 		view.StatsSocial = Element("StatsSocial", stats, -1, -2, "Share");
 		view.StatsMainMenu = Element("StatsMainMenu", stats, 1, -2, "Menu");
 		foreach (var display in new[] { over, pause, play, settings, stats }) display.gameObject.SetActive(false);
+		scene.WireButtons();
 
-		Player.Load(camera, effects, manager, wall, ceiling, killer, game);
+		Player.Load(camera, effects, manager, wall, ceiling, killer, left, right, game);
 		return scene;
 	}
 
@@ -155,7 +163,13 @@ public class GameScene : HostScene
 	public override bool Run(string line)
 	{
 		if (!buttonCommands.TryGetValue(line, out var button)) return base.Run(line);
-		button();
+		if (button.buttons.Length > 0 && !button.buttons.Any(b => b.gameObject.activeInHierarchy))
+			Console.WriteLine(line + ": its button is not on screen");
+		else
+		{
+			Player.Click(button.click);
+			Player.Frame(1 / 60f);
+		}
 		return true;
 	}
 

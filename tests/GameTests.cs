@@ -26,15 +26,15 @@ public class GameTests
 		scene.Run("wait 0.5");
 	}
 
-	/// <summary>A bubble of the type made by the game's bubble controller, bound to its view.</summary>
-	private BubbleViewModel Spawn(BubbleType type, float x = 0, float y = 0)
+	/// <summary>A bubble of the type made by the game's bubble controller, bound to its view after a frame.</summary>
+	private BubbleViewModel Spawn(BubbleType type, float x = 0, float y = 0, bool frame = true)
 	{
 		var bubble = GameManager.Container.Resolve<BubbleController>().CreateBubble();
 		bubble.Type = type;
 		bubble.Diameter = 1;
 		bubble.startPos = new Vector3(x, y, 0);
 		Game.Bubbles.Add(bubble);
-		scene.Run("wait 0.02");
+		if (frame) scene.Run("wait 0.02");
 		return bubble;
 	}
 
@@ -109,18 +109,22 @@ public class GameTests
 		scene.Run("wait 0.5");
 		var body = view.GetComponent<Rigidbody2D>();
 		var velocity = body.velocity;
+		var late = ViewOf(Spawn(BubbleType.Color2, 1, 0, false));
 		scene.Run("pause");
 		var at = view.transform.position;
+		var lateAt = late.transform.position;
 		scene.Run("wait 1");
 		Assert.Equal("Paused", Game.GameState.Name);
 		Assert.Equal(new[] { "Pause" }, Shown());
 		Assert.True(body.isKinematic);
 		Assert.Equal(at.y, view.transform.position.y);
+		Assert.Equal(lateAt, late.transform.position);
 		var time = Game.Time;
 		scene.Run("continue");
-		Assert.Equal(velocity.y, body.velocity.y);
+		Assert.Equal(velocity.x, body.velocity.x);
 		scene.Run("wait 0.5");
 		Assert.True(view.transform.position.y > at.y);
+		Assert.True(late.transform.position.y > lateAt.y);
 		Assert.True(Game.Time > time);
 	}
 
@@ -205,6 +209,11 @@ public class GameTests
 		Tap(Spawn(BubbleType.Color1));
 		Game.TopScore = 9;
 		scene.Run("gameover");
+		Assert.Equal("Playing", Game.GameState.Name);
+		scene.Run("pause");
+		scene.Run("wait 1");
+		scene.Run("gameover");
+		scene.Run("wait 1");
 		scene.Run("share");
 		Assert.Equal("GameOver", Game.GameState.Name);
 		Assert.Contains("1", scene.Share.SharedText);
@@ -215,6 +224,9 @@ public class GameTests
 	public void TheGameOverDisplayPopsSevenSoundsAsItLeaves()
 	{
 		scene.Run("play");
+		scene.Run("wait 1");
+		scene.Run("pause");
+		scene.Run("wait 1");
 		scene.Run("gameover");
 		scene.Run("wait 1");
 		var sounds = scene.Audio.PlayCount;
@@ -366,17 +378,18 @@ public class GameTests
 	[Fact]
 	public void CommandsOutsideTheirStatesChangeNothing()
 	{
-		foreach (var command in new[] { "pause", "continue", "gameover", "menu", "share" })
+		var buttons = scene.Buttons;
+		foreach (var command in new System.Action[] { buttons.ExecutePauseGame, buttons.ExecuteContinueGame, buttons.ExecuteGameOver, buttons.ExecuteMainMenu, buttons.ExecuteSocialPost })
 		{
-			scene.Run(command);
+			command();
 			Assert.Equal("MainMenu", Game.GameState.Name);
 		}
 		PlayAlone();
 		var bubble = Spawn(BubbleType.Color1);
 		var sounds = scene.Audio.PlayCount;
-		foreach (var command in new[] { "play", "continue", "settings", "stats", "menu" })
+		foreach (var command in new System.Action[] { buttons.ExecutePlayGame, buttons.ExecuteContinueGame, buttons.ExecuteSettings, buttons.ExecuteStats, buttons.ExecuteMainMenu })
 		{
-			scene.Run(command);
+			command();
 			Assert.Equal("Playing", Game.GameState.Name);
 		}
 		Game.SilentPopBubble.Execute(bubble);
@@ -384,7 +397,7 @@ public class GameTests
 		Assert.Equal(0, Game.Score);
 		Assert.Equal(sounds, scene.Audio.PlayCount);
 		scene.Run("pause");
-		scene.Run("play");
+		buttons.ExecutePlayGame();
 		Assert.Equal("Paused", Game.GameState.Name);
 		Assert.True(Game.Time > 0);
 	}

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the player loop, for the host program only. It
 // activates a built scene, steps frames (fixed steps with physics, Update, coroutines) and takes
-// the touches, keys and axes of the next frame. Not Unity's code.
+// the touches, keys, button clicks and axes of the next frame. Not Unity's code.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,6 +13,7 @@ namespace UnityEngine
 		internal static readonly List<Component> PendingStarts = new List<Component>();
 		private static readonly List<Touch> nextTouches = new List<Touch>();
 		private static readonly List<KeyCode> nextKeys = new List<KeyCode>();
+		private static readonly List<Action> nextClicks = new List<Action>();
 		private static double fixedTime;
 
 		internal static int FrameCount { get; private set; }
@@ -24,6 +26,7 @@ namespace UnityEngine
 			PendingStarts.Clear();
 			nextTouches.Clear();
 			nextKeys.Clear();
+			nextClicks.Clear();
 			Input.Axes.Clear();
 			Physics2D.Reset();
 			Physics.Reset();
@@ -60,6 +63,12 @@ namespace UnityEngine
 			nextKeys.Add(key);
 		}
 
+		/// <summary>A UI button's click, handled in the next frame before the Updates.</summary>
+		public static void Click(Action click)
+		{
+			nextClicks.Add(click);
+		}
+
 		public static void SetAxis(string axisName, float value)
 		{
 			Input.Axes[axisName] = value;
@@ -72,8 +81,10 @@ namespace UnityEngine
 			Now += dt;
 			Input.touches = nextTouches.ToArray();
 			Input.KeysDown.UnionWith(nextKeys);
+			var clicks = nextClicks.ToList();
 			nextTouches.Clear();
 			nextKeys.Clear();
+			nextClicks.Clear();
 			RunStarts();
 			while (fixedTime + Time.fixedDeltaTime <= Now + 1e-6)
 			{
@@ -85,6 +96,7 @@ namespace UnityEngine
 			}
 			Time.deltaTime = dt;
 			RunStarts();
+			foreach (var click in clicks) click();
 			Broadcast("Update");
 			foreach (var behaviour in Live<MonoBehaviour>().Where(b => b.Enabled)) behaviour.RunCoroutines();
 			Input.touches = new Touch[0];
