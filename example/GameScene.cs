@@ -13,7 +13,7 @@ using UnityEngine.UI;
 public class GameScene : HostScene
 {
 	public BubblePopGameView View;
-	public GoogleAdsOBRAZO Buttons;
+	public BubblePopGameCommands Buttons;
 	public AudioSource Audio;
 	public NativeShare Share;
 
@@ -23,7 +23,7 @@ public class GameScene : HostScene
 
 	public override string Help { get { return string.Join(", ", buttonCommands.Keys) + ", " + Commands; } }
 
-	/// <summary>The buttons' commands, each run through GoogleAdsOBRAZO as the scene's buttons do, and the buttons that show it.</summary>
+	/// <summary>The buttons' commands, each run through BubblePopGameCommands as the scene's buttons do, and the buttons that show it.</summary>
 	private void WireButtons()
 	{
 		var v = View;
@@ -87,7 +87,7 @@ public class GameScene : HostScene
 
 		var game = Make("BubblePopGame");
 		var view = scene.View = game.AddComponent<BubblePopGameView>();
-		scene.Buttons = game.AddComponent<GoogleAdsOBRAZO>();
+		scene.Buttons = game.AddComponent<BubblePopGameCommands>();
 		scene.Share = game.AddComponent<NativeShare>();
 		game.AddComponent<BubbleGameSounds>().PopClip = new AudioClip { name = "Pop" };
 		scene.Audio = game.AddComponent<AudioSource>();

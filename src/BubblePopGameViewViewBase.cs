@@ -7,12 +7,12 @@ using UnityEngine;
 /// find an existing one rather than add it.
 /// </summary>
 [RequireComponent(typeof(BubbleGameSounds))]
-[RequireComponent(typeof(GoogleAdsOBRAZO))]
+[RequireComponent(typeof(BubblePopGameCommands))]
 [RequireComponent(typeof(NativeShare))]
 public class BubblePopGameViewViewBase : BubblePopGameViewBase
 {
     [SerializeField] [HideInInspector] private BubbleGameSounds _BubbleGameSounds;
-    [SerializeField] [HideInInspector] private GoogleAdsOBRAZO _GoogleAdsOBRAZO;
+    [SerializeField] [HideInInspector] private BubblePopGameCommands _BubblePopGameCommands;
     [SerializeField] [HideInInspector] private NativeShare _NativeShare;
 
     public virtual BubbleGameSounds BubbleGameSounds
@@ -22,14 +22,14 @@ public class BubblePopGameViewViewBase : BubblePopGameViewBase
         set { _BubbleGameSounds = value; }
     }
 
-    public virtual GoogleAdsOBRAZO GoogleAdsOBRAZO
+    public virtual BubblePopGameCommands BubblePopGameCommands
     {
         get
         {
-            return _GoogleAdsOBRAZO ??
-                   (_GoogleAdsOBRAZO = ViewBindings.EnsureComponent<GoogleAdsOBRAZO>(gameObject));
+            return _BubblePopGameCommands ??
+                   (_BubblePopGameCommands = ViewBindings.EnsureComponent<BubblePopGameCommands>(gameObject));
         }
-        set { _GoogleAdsOBRAZO = value; }
+        set { _BubblePopGameCommands = value; }
     }
     public virtual NativeShare NativeShare
     {

@@ -279,7 +279,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void GoogleAdsOBRAZORunsThePopCommandsThroughItsView()
+	public void BubblePopGameCommandsRunThePopCommandsThroughTheirView()
 	{
 		PlayAlone();
 		var popped = Spawn(BubbleType.Color3);

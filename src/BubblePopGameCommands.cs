@@ -7,7 +7,7 @@ using UFrame.BubblePop;
 /// A ViewComponent that runs the game commands through the view it is attached to, with the same
 /// set of methods as the game view.
 /// </summary>
-public class GoogleAdsOBRAZO : ViewComponent
+public class BubblePopGameCommands : ViewComponent
 {
     public virtual BubblePopGameViewModel BubblePopGame
     {
