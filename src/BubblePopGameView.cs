@@ -541,14 +541,13 @@ public partial class BubblePopGameView : BubblePopGameViewViewBase
 		t = TimeSpan.FromSeconds(value);
 		 // D2 pads to at least two digits but does not cut longer values.
 		 time = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)t.TotalHours, t.Minutes, t.Seconds); 
-		topTimeGameOverText.text = time.ToString();
-		topTimeStatsText.text = time.ToString();
+		topTimeGameOverText.text = time;
+		topTimeStatsText.text = time;
 	}
 
 	public override ViewBase CreateBubblesView( BubbleViewModel item)
 	{
-		var view = base.CreateBubblesView( item);
-		return view;
+		return base.CreateBubblesView( item);
 	}
 
 	public override void BubblesAdded(ViewBase item)
